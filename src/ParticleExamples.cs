@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable, so the Inspector can edit these fields inside a list.
+/// </summary>
+[System.Serializable]
+public class ParticleExamples
+{
+    public string title;
+    [TextArea]
+    public string description;
+    public bool isWeaponEffect;
+    public GameObject particleSystemGO;
+    public Vector3 particlePosition;
+    public Vector3 particleRotation;
+}
