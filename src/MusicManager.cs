@@ -155,6 +155,10 @@ public class MusicManager : MonoBehaviour {
 
     public void StopAll()
     {
+        foreach (AudioSource song in songs)
+        {
+            song.Stop();
+        }
     }
 
 }

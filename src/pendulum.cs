@@ -18,9 +18,6 @@ public class pendulum : ParentTrap
         pendulumSpeed = 100f;
         IncreaseDifficulty(difficulty);
         zPlace = gameObject.transform.localPosition.z;
-        // IncreaseDifficulty is applied twice, so the speed gains 50 per difficulty step.
-        // Difficulty 2 gives 100 + 100 = 200.
-        IncreaseDifficulty(difficulty);
         movement = false;
         gameObject.transform.localPosition = new Vector3(0, 11, zPlace);
         swingLeft = true;

@@ -97,6 +97,11 @@ public class player_manager : MonoBehaviour {
             {
                 currentRunnerNum += 1; //up to next runner
             }
+            // A runner that is out is passed over.
+            if (!runnerList[currentRunnerNum].alive)
+            {
+                NextRunner();
+            }
         }
         else
         {

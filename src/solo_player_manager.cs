@@ -36,6 +36,8 @@ public class solo_player_manager : MonoBehaviour
 
     public void KillRunner()
     {
+        GM.gameOver = true;
+        GM.ChangeScenes("solo_victory");
     }
 
     public void ClearAll()
