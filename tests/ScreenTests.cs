@@ -74,6 +74,9 @@ public class ScreenTests
         Engine.Frame();
         Assert.False(Play.Field<GameObject>(setup, "go_button").activeSelf);
         Assert.False(Play.Field<GameObject>(setup, "custom_items").activeSelf);
+        setup.TurnOnCustomMode();
+        Assert.True(Play.Field<GameObject>(setup, "custom_items").activeSelf);
+        Assert.False(Play.Field<GameObject>(setup, "custom_button").activeSelf);
         Host.Press(KeyCode.Escape);
         Engine.Frame();
         Assert.Equal("menu", Host.Scene);
