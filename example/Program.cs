@@ -20,6 +20,7 @@ public static class Program
     public static void Main()
     {
         Host.Boot();
+        UnityEngine.Random.InitState(2019); // the same run every time
         Console.WriteLine("[menu] title music playing: " + Host.Find<AudioSource>("MUSIC_MANAGER").isPlaying);
         Solo();
         Match();
