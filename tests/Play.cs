@@ -22,9 +22,7 @@ static class Play
         Host.RunUntil("post_complete");
     }
 
-    public static T Field<T>(object target, string field) => Engine.Get<T>(target, field);
-
-    public static AudioSource Song(int i) => Field<AudioSource[]>(Host.MM, "songs")[i];
+    public static AudioSource Song(int i) => Engine.Get<AudioSource[]>(Host.MM, "songs")[i];
 
     public static GameObject Player => GameObject.Find("PLAYER");
 }

@@ -34,10 +34,10 @@ public class SceneryTests
         Assert.Equal(-6, spikes.GetComponent<Rigidbody2D>().velocity.x);
 
         shooter.DecreaseDifficulty();
-        Assert.Equal(5f, Play.Field<float>(shooter, "spikeSpeed"));
-        Assert.Equal(90f, Play.Field<float>(shooter, "baseWaitTime"));
+        Assert.Equal(5f, Engine.Get<float>(shooter, "spikeSpeed"));
+        Assert.Equal(90f, Engine.Get<float>(shooter, "baseWaitTime"));
         shooter.IncreaseDifficulty(0);
-        Assert.Equal(2f, Play.Field<float>(shooter, "spikeSpeed"));
+        Assert.Equal(2f, Engine.Get<float>(shooter, "spikeSpeed"));
     }
 
     [Fact]
@@ -63,10 +63,10 @@ public class SceneryTests
         Assert.True(laser.activeSelf);
 
         beam.DecreaseDifficulty();
-        Assert.Equal(115f, Play.Field<float>(beam, "baseWaitTime"));
+        Assert.Equal(115f, Engine.Get<float>(beam, "baseWaitTime"));
         beam.IncreaseDifficulty(30);
-        Assert.Equal(30f, Play.Field<float>(beam, "baseWaitTime"));
-        Assert.Equal(1.6f, Play.Field<float>(beam, "sizeMultiplier"));
+        Assert.Equal(30f, Engine.Get<float>(beam, "baseWaitTime"));
+        Assert.Equal(1.6f, Engine.Get<float>(beam, "sizeMultiplier"));
     }
 
     [Fact]

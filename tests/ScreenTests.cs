@@ -14,7 +14,7 @@ public class ScreenTests
         Host.GM.ChangeScenes("add_runner");
         Engine.Frames(61);
         var setup = Host.Find<add_runner>("SETUP");
-        GameObject go = Play.Field<GameObject>(setup, "go_button"), add = Play.Field<GameObject>(setup, "add_button");
+        GameObject go = Engine.Get<GameObject>(setup, "go_button"), add = Engine.Get<GameObject>(setup, "add_button");
         Assert.False(add.activeSelf); // no name typed yet
         List<runner> runners = Host.PM.runnerList;
 
@@ -72,11 +72,11 @@ public class ScreenTests
         Engine.Frame();
         var setup = Host.Find<solo_add_runner>("SOLO_SETUP");
         Engine.Frame();
-        Assert.False(Play.Field<GameObject>(setup, "go_button").activeSelf);
-        Assert.False(Play.Field<GameObject>(setup, "custom_items").activeSelf);
+        Assert.False(Engine.Get<GameObject>(setup, "go_button").activeSelf);
+        Assert.False(Engine.Get<GameObject>(setup, "custom_items").activeSelf);
         setup.TurnOnCustomMode();
-        Assert.True(Play.Field<GameObject>(setup, "custom_items").activeSelf);
-        Assert.False(Play.Field<GameObject>(setup, "custom_button").activeSelf);
+        Assert.True(Engine.Get<GameObject>(setup, "custom_items").activeSelf);
+        Assert.False(Engine.Get<GameObject>(setup, "custom_button").activeSelf);
         Host.Press(KeyCode.Escape);
         Engine.Frame();
         Assert.Equal("menu", Host.Scene);
@@ -264,6 +264,6 @@ public class ScreenTests
         Assert.True(Play.Song(2).isPlaying);
 
         Host.MM.StopAll();
-        Assert.All(Play.Field<AudioSource[]>(Host.MM, "songs"), s => Assert.False(s.isPlaying));
+        Assert.All(Engine.Get<AudioSource[]>(Host.MM, "songs"), s => Assert.False(s.isPlaying));
     }
 }

@@ -101,15 +101,15 @@ public class TunnelTests
     {
         Play.SoloTunnel("01-10l0");
         var trap = (lasers)Traps().Single();
-        GameObject small = Play.Field<GameObject>(trap, "laserBeamSmall"), big = Play.Field<GameObject>(trap, "laserBeamBig");
+        GameObject small = Engine.Get<GameObject>(trap, "laserBeamSmall"), big = Engine.Get<GameObject>(trap, "laserBeamBig");
         Engine.Frames(30);
         Assert.False(small.activeSelf || big.activeSelf);
         Engine.Frames(54); // 1.4 s
         Assert.True(small.activeSelf && !big.activeSelf);
-        Assert.True(Play.Field<AudioSource>(trap, "sfxCharge").isPlaying);
+        Assert.True(Engine.Get<AudioSource>(trap, "sfxCharge").isPlaying);
         Engine.Frames(48); // 2.2 s
         Assert.True(big.activeSelf && !small.activeSelf);
-        Assert.True(Play.Field<AudioSource>(trap, "sfxFire").isPlaying);
+        Assert.True(Engine.Get<AudioSource>(trap, "sfxFire").isPlaying);
         Engine.Frames(48); // 3.0 s
         Assert.False(small.activeSelf || big.activeSelf);
     }
