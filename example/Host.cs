@@ -21,7 +21,6 @@ public static class Host
     public static T Find<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
     public static Manager GM => Find<Manager>("GAME_MANAGER");
     public static player_manager PM => Find<player_manager>("PLAYER_MANAGER");
-    public static MusicManager MM => Find<MusicManager>("MUSIC_MANAGER");
     public static runner Runner => PM.GetCurrentRunner();
 
     /// <summary>Runs frames until the scene is loaded.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays the engine's part for one solo run and one match, and prints what each screen
@@ -86,7 +87,7 @@ public static class Program
         foreach (var (name, choice) in new[] { ("Ada", 0), ("Bo", 2), ("Dee", 1) })
         {
             Host.Type("name_text", name);
-            Host.Find<UnityEngine.UI.Dropdown>("diff_drop").value = choice;
+            Host.Find<Dropdown>("diff_drop").value = choice;
             setup.MakeTheRunner();
             Engine.Frame();
         }
@@ -95,7 +96,7 @@ public static class Program
         Show("add_runner after removing the last", "runner1", "runner2", "runner3", "runner4");
         Console.WriteLine("  go button shown with two runners: " + GameObject.Find("go_button").activeSelf);
         Host.Type("name_text", "Cy");
-        Host.Find<UnityEngine.UI.Dropdown>("diff_drop").value = 1;
+        Host.Find<Dropdown>("diff_drop").value = 1;
         setup.MakeTheRunner();
         Engine.Frame();
         Show("add_runner", "runner1", "runner2", "runner3", "runner4");
@@ -107,7 +108,7 @@ public static class Program
         for (int turn = 0; Host.Scene == "pregame"; turn++)
         {
             Show("pregame", "nameText", "livesText", "timeText");
-            if (Host.Find<UnityEngine.UI.Text>("rulesInstructions").enabled) Console.WriteLine("  the rules are shown on the first round");
+            if (Host.Find<Text>("rulesInstructions").enabled) Console.WriteLine("  the rules are shown on the first round");
             if (turn == 3) UseMarketAndItem();
             Host.EnterTunnel();
             if (Host.Runner.R_GetName() == "Ada")

@@ -80,6 +80,7 @@ public class player_move : MonoBehaviour
         if(currentScene == "the_tunnel" || currentScene == "TunnelVR")
         {
             GM.inTunnel = true;
+            GM.SetProgress(0);
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;
             inTunnel = true;

@@ -137,7 +137,7 @@ namespace UnityEngine
         public static void print(object message) => Console.WriteLine(message);
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component
     {
@@ -178,11 +178,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         public void Rotate(float xAngle, float yAngle, float zAngle) =>
             localRotation = localRotation * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
@@ -265,6 +261,7 @@ namespace UnityEngine
         public static void Frame(float seconds = 1f / 60)
         {
             Time.frameSeconds = seconds;
+            RemoveDestroyed(); // what a click destroyed between frames goes before the scene load
             if (pendingScene != null)
             {
                 string scene = pendingScene;
@@ -307,10 +304,15 @@ namespace UnityEngine
                     go.transform.position = go.transform.position + (Vector3)rb2.velocity * dt;
             }
 
-            foreach (Object o in pendingDestroy.ToList()) Remove(o);
-            pendingDestroy.Clear();
+            RemoveDestroyed();
             Time.time += dt;
             Input.heldLastFrame = new HashSet<KeyCode>(Input.held);
+        }
+
+        static void RemoveDestroyed()
+        {
+            foreach (Object o in pendingDestroy.ToList()) Remove(o);
+            pendingDestroy.Clear();
         }
 
         static void Step(MonoBehaviour owner, IEnumerator routine)
@@ -348,18 +350,12 @@ namespace UnityEngine
         /// <summary>Calls a script's method by name, private or public, declared on its class or a base.</summary>
         internal static object Call(MonoBehaviour mb, string name, params object[] args)
         {
-            var key = (mb.GetType(), name, args.Length);
-            if (!methods.TryGetValue(key, out MethodInfo m))
-            {
-                for (Type t = mb.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
-                methods[key] = m;
-            }
+            MethodInfo m = null;
+            for (Type t = mb.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
             try { return m?.Invoke(mb, args); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(e.InnerException); return null; }
         }
-
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
     }
 }

@@ -115,7 +115,7 @@ namespace UnityEngine
         public float volume { get => v; set => v = Mathf.Clamp(value, 0, 1); }
         public void Play() { isPlaying = true; paused = false; }
         public void Stop() { isPlaying = paused = false; time = 0; }
-        public void Pause() { paused = isPlaying; isPlaying = false; }
+        public void Pause() { paused |= isPlaying; isPlaying = false; }
         public void UnPause() { isPlaying |= paused; paused = false; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }

@@ -141,6 +141,12 @@ public class GameTests
         Assert.Equal("$" + mult, Host.Text("multCashText"));
         Assert.Equal("$" + (cash + mult + 25), Host.Text("totalCashText"));
         Assert.Equal(cash + mult + 25, Host.Runner.R_GetCash());
+        Host.Leave();
+        Host.RunUntil("solo_pregame");
+        Host.EnterTunnel();
+        Host.TimeOut(); // no hit in this tunnel: the last one's 100% is not paid again
+        Assert.Equal("0%", Host.Text("progressText"));
+        Assert.Equal("$0", Host.Text("progressCashText"));
 
         Play.SoloTunnel("01-10s0");
         Engine.SetAxis("Vertical", 1);

@@ -22,7 +22,9 @@ static class Play
         Host.RunUntil("post_complete");
     }
 
-    public static AudioSource Song(int i) => Engine.Get<AudioSource[]>(Host.MM, "songs")[i];
+    public static MusicManager MM => Host.Find<MusicManager>("MUSIC_MANAGER");
+
+    public static AudioSource Song(int i) => Engine.Get<AudioSource[]>(Play.MM, "songs")[i];
 
     public static GameObject Player => GameObject.Find("PLAYER");
 }

@@ -135,9 +135,9 @@ public class SceneryTests
         var wall = Make<Collider>("wall");
         Engine.Frame();
         Engine.HitParticles(hose, wall);
+        Assert.True(fire.isPlaying);
         Engine.HitParticles(hose, fire.gameObject.AddComponent<Collider>());
         Assert.False(fire.isPlaying);
-        Assert.True(hose.isPlaying);
     }
 
     [Fact]

@@ -244,7 +244,7 @@ public class ScreenTests
         Engine.Frames(15);
         Assert.True(Play.Song(0).isPlaying);
         Assert.Equal(0.8f, Play.Song(0).volume, 0.07f);
-        Host.MM.ChangeSongs("Pregame");
+        Play.MM.ChangeSongs("Pregame");
         Engine.Frames(6);
         Assert.Equal(0.4f, Play.Song(0).volume, 0.07f);
         Assert.Equal(0, Play.Song(1).volume); // waits for the fade-out
@@ -256,14 +256,14 @@ public class ScreenTests
         Host.Runner.R_LoseTime(15);
         Host.EnterTunnel();
         Assert.Equal(14.8f, Play.Song(2).time, 0.001f);
-        Host.MM.ChangeSongs("Success");
+        Play.MM.ChangeSongs("Success");
         Assert.True(Play.Song(3).isPlaying);
-        Host.MM.PauseCurrentSong(true);
+        Play.MM.PauseCurrentSong(true);
         Assert.False(Play.Song(2).isPlaying); // the game track stays the current one
-        Host.MM.PauseCurrentSong(false);
+        Play.MM.PauseCurrentSong(false);
         Assert.True(Play.Song(2).isPlaying);
 
-        Host.MM.StopAll();
-        Assert.All(Engine.Get<AudioSource[]>(Host.MM, "songs"), s => Assert.False(s.isPlaying));
+        Play.MM.StopAll();
+        Assert.All(Engine.Get<AudioSource[]>(Play.MM, "songs"), s => Assert.False(s.isPlaying));
     }
 }

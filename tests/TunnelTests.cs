@@ -41,7 +41,9 @@ public class TunnelTests
         Assert.Equal("11%", Host.Text("progress"));
         Assert.Equal("0", Host.Text("strikes"));
 
-        Host.Press(KeyCode.Escape);
+        Engine.HoldKey(KeyCode.Escape, true);
+        Engine.Frames(2); // a second Pause keeps the song paused
+        Engine.HoldKey(KeyCode.Escape, false);
         float left = Host.GM.timeRemaining;
         Assert.True(Host.GM.paused);
         Assert.Equal(0, Time.timeScale);
@@ -58,6 +60,10 @@ public class TunnelTests
         player.ExitGame();
         Engine.Frames(2);
         Assert.Equal("menu", Host.Scene);
+        Host.SoloSetup("Ada", "01-10s0", 1); // the new menu's music serves the next run
+        Host.EnterTunnel();
+        Play.CompleteTunnel();
+        Assert.True(Play.Song(3).isPlaying);
     }
 
     [Fact]
@@ -78,12 +84,13 @@ public class TunnelTests
         Play.SoloTunnel(seed);
         Transform block = GameObject.Find("spikes").transform;
         float start = Time.time, right = 0;
-        while (true)
+        for (int i = 0; i < 600; i++)
         {
             Engine.Frame();
             if (right == 0 && block.localPosition.x == 3.8f) right = Time.time - start;
             if (block.localPosition.x == -3.8f) return (right, Time.time - start);
         }
+        throw new System.TimeoutException("the spikes never fired left");
     }
 
     [Fact]
