@@ -24,7 +24,7 @@ static class Play
 
     public static MusicManager MM => Host.Find<MusicManager>("MUSIC_MANAGER");
 
-    public static AudioSource Song(int i) => Engine.Get<AudioSource[]>(Play.MM, "songs")[i];
+    public static AudioSource Song(int i) => Engine.Get<AudioSource[]>(MM, "songs")[i];
 
     public static GameObject Player => GameObject.Find("PLAYER");
 }
