@@ -30,7 +30,7 @@ public static class Program
     static void Solo()
     {
         Console.WriteLine("== Solo run: Ada, custom seed 03-15s4b2p5, difficulty 3");
-        Host.SoloSetup("Ada", "03-15s4b2p5", 1);
+        Host.SoloSetup("Ada", "03-15s4b2p5", 0);
         Show("solo pregame", "nameText", "livesText", "timeText", "tunnelsText", "cashText");
 
         Host.EnterTunnel();

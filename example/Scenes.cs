@@ -84,7 +84,7 @@ public static class Scenes
 
     static GameObject Item<T>(Item_Manager im, string name, string desc, int cost) where T : item
     {
-        T it = Add<T>(name, im.transform);
+        T it = Add<T>(name);
         Engine.Set(it, "itemName", name);
         Engine.Set(it, "itemDesc", desc);
         Engine.Set(it, "itemCost", cost);

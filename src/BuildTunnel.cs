@@ -93,11 +93,12 @@ public class BuildTunnel : MonoBehaviour
 
         bool reachedEnd = false;
         // With spacing 10, locations run -40, -30, -20, and so on. Writing stops at the first one
-        // above MAX_DISTANCE.
+        // above MAX_DISTANCE; the slots after it keep MIN_DISTANCE and are not built.
         locations[0] = -40;
         int lastLocation = -40;
         for (int i = 1; i < numberOfTraps; i++)
         {
+            locations[i] = MIN_DISTANCE;
             int location = lastLocation + distanceBetween;
             lastLocation = location;
             if (location > MAX_DISTANCE && !reachedEnd)

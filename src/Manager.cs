@@ -241,11 +241,11 @@ public class Manager : MonoBehaviour {
     /// <summary>
     /// Generates the first seed for a new game
     /// </summary>
-    /// <param name="difficultyScaling"> the starting difficulty of the tunnel, range from 2-5 </param>
+    /// <param name="difficultyScaling"> the starting difficulty of the tunnel, range from 3-6 </param>
     public string MakeFirstSeed(int difficultyScaling)
     {
         string newSeed = null;
-        // For a difficulty from 2 to 5 this gives a budget of 10 to 13 points. For example,
+        // For a difficulty from 3 to 6 this gives a budget of 11 to 14 points. For example,
         // difficulty 3 with spacing 17 and 3 traps leaves 11-3-3=5 points.
         int num = 10 + (difficultyScaling - 2);
         // Unity's int Random.Range excludes the upper bound, so spacing is 15 to 20 and the trap

@@ -107,10 +107,13 @@ public class Tunnel2019Builder : MonoBehaviour
                 leftSide = true;
             }
             nextLocation = calculationHolder;
-            // Once a position exceeds MAX_DISTANCE the rest of the slots keep their default of 0.
+            // The first position past MAX_DISTANCE is capped to it; the slots after it keep
+            // MIN_DISTANCE and are not built.
+            locations[i] = MIN_DISTANCE;
             if (calculationHolder > MAX_DISTANCE && !reachedMaxTrap)
             {
                 calculationHolder = MAX_DISTANCE;
+                locations[i] = calculationHolder;
                 reachedMaxTrap = true;
             }
             else if (!reachedMaxTrap)

@@ -169,6 +169,7 @@ public class add_runner : MonoBehaviour
     {
         // The scene changes only after the fade in Update reaches full black.
         sceneTransition = s;
+        transitionDone = true;
         fadedOut = false;
         MM.ChangeSongs("Pregame");
     }

@@ -13,8 +13,8 @@ public class item : MonoBehaviour
     {
         
     }
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called when the item loads, as each subclass has its own Start
+    void Awake()
     {
         // Kept across scene loads, so inventory lists that hold this item stay valid.
         DontDestroyOnLoad(gameObject);

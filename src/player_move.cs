@@ -335,7 +335,7 @@ public class player_move : MonoBehaviour
                 // A hit sends the runner back to the tunnel start, the same z of -60 the progress
                 // formula treats as 0%.
                 gameObject.transform.position = new Vector3(0f, 1.3f, -60f);
-                gameObject.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+                gameObject.transform.rotation = Quaternion.identity;
                 canGetHit = false;
                 GM.AddStrikes(1);
                 hitCooldown = 0.25f;

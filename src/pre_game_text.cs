@@ -267,6 +267,7 @@ public class pre_game_text : MonoBehaviour
     // proceed to the tunnel
     public void LoadTheTunnel()
     {
+        transitionDone = true;
         fadedOut = false;
     }
 

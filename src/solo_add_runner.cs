@@ -99,8 +99,8 @@ public class solo_add_runner : MonoBehaviour
 
     public void MakeTheRunner(string sceneName)
     {
-        // Dropdown index 0 maps to difficulty 2.
-        int d = diff_drop.value + 2;
+        // Dropdown index 0 maps to difficulty 3.
+        int d = diff_drop.value + 3;
         string n = name_text.text;
         string s = seed_text.text;
 
@@ -112,6 +112,7 @@ public class solo_add_runner : MonoBehaviour
         
         PM.NewSoloRunner(n, s, d);
 
+        transitionDone = true;
         fadedOut = false;
         MM.ChangeSongs("Pregame");
         sceneTransition = sceneName;

@@ -257,7 +257,7 @@ namespace UnityEngine
             for (int i = 0; i < count; i++) Frame(seconds);
         }
 
-        /// <summary>One frame: scene load, Start, Update, coroutines, Rigidbody motion, time.</summary>
+        /// <summary>One frame: scene load, Awake, Start, Update, coroutines, Rigidbody motion, time.</summary>
         public static void Frame(float seconds = 1f / 60)
         {
             Time.frameSeconds = seconds;
@@ -272,7 +272,9 @@ namespace UnityEngine
             }
 
             List<MonoBehaviour> scripts = All(true).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour mb in scripts.Where(s => !s.started && s.enabled && !s.destroyed))
+            List<MonoBehaviour> fresh = scripts.Where(s => !s.started && s.enabled && !s.destroyed).ToList();
+            foreach (MonoBehaviour mb in fresh) Call(mb, "Awake");
+            foreach (MonoBehaviour mb in fresh)
             {
                 mb.started = true;
                 if (Call(mb, "Start") is IEnumerator routine) Step(mb, routine);

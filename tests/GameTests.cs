@@ -35,7 +35,7 @@ public class GameTests
         Manager gm = Host.GM;
         for (int i = 0; i < 200; i++)
         {
-            Assert.True(gm.ValidateSeed(gm.MakeFirstSeed(2 + i % 4)));
+            Assert.True(gm.ValidateSeed(gm.MakeFirstSeed(3 + i % 4)));
             Assert.True(gm.ValidateSeed(gm.MakeRandomSeed()));
         }
         Assert.True(gm.ValidateSeed("02-20s3l1"));
@@ -105,6 +105,7 @@ public class GameTests
         Engine.Frames(30);
         Host.Touch("spikes");
         Assert.Equal(-60, Play.Player.transform.position.z);
+        Assert.Equal(Quaternion.identity, Play.Player.transform.rotation);
         Assert.Equal(1, Host.GM.GetStrikes());
         Host.Touch("spikes"); // within the quarter second after a hit: no strike
         Assert.Equal(1, Host.GM.GetStrikes());

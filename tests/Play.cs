@@ -11,7 +11,7 @@ static class Play
     public static void SoloTunnel(string seed, bool vr = false)
     {
         Host.Boot();
-        Host.SoloSetup("Ada", seed, 1);
+        Host.SoloSetup("Ada", seed, 0);
         Host.EnterTunnel(vr);
         Engine.Frame();
     }

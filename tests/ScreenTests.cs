@@ -12,7 +12,7 @@ public class ScreenTests
     {
         Host.Boot();
         Host.GM.ChangeScenes("add_runner");
-        Engine.Frames(61);
+        Engine.Frames(2); // all clicks come while the screen still fades in
         var setup = Host.Find<add_runner>("SETUP");
         GameObject go = Engine.Get<GameObject>(setup, "go_button"), add = Engine.Get<GameObject>(setup, "add_button");
         Assert.False(add.activeSelf); // no name typed yet
@@ -55,7 +55,7 @@ public class ScreenTests
         Host.SoloSetup("Ada", "03-15s4b2p5", 2);
         Assert.Equal("Ada", Host.Runner.R_GetName());
         Assert.Equal("03-15s4b2p5", Host.Runner.R_GetSeed());
-        Assert.Equal(4, Host.Runner.R_GetDiff());
+        Assert.Equal(5, Host.Runner.R_GetDiff());
         Assert.True(Host.GM.soloMode);
     }
 
@@ -80,6 +80,12 @@ public class ScreenTests
         Host.Press(KeyCode.Escape);
         Engine.Frame();
         Assert.Equal("menu", Host.Scene);
+
+        Host.GM.ChangeScenes("solo_add_runner");
+        Engine.Frame();
+        Host.Type("name_text", "Bo");
+        Host.Find<solo_add_runner>("SOLO_SETUP").MakeTheRunner("solo_pregame"); // while it still fades in
+        Host.RunUntil("solo_pregame");
     }
 
     [Fact]
@@ -117,7 +123,8 @@ public class ScreenTests
         Assert.NotNull(GameObject.Find("quitPanel"));
         pregame.HideQuitPanel();
         Assert.Null(GameObject.Find("quitPanel"));
-        Host.EnterTunnel();
+        pregame.LoadTheTunnel(); // while the pregame still fades in
+        Host.RunUntil("the_tunnel");
         Assert.True(Play.Song(2).isPlaying);
     }
 

@@ -15,6 +15,9 @@ public class TunnelTests
         Assert.Equal(new[] { -40f, -20, 0, 20, 40 }, Traps().Select(t => t.transform.position.z));
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Traps().Select(t => t.difficulty));
         Assert.Equal(60, Host.GM.GetRemainingTime(), 0.1f);
+
+        Play.SoloTunnel("20-05" + string.Concat(Enumerable.Repeat("s1", 20))); // the last one would stand at 55
+        Assert.Equal(Enumerable.Range(0, 19).Select(i => -40f + 5 * i), Traps().Select(t => t.transform.position.z));
     }
 
     [Fact]
