@@ -73,16 +73,16 @@ public static class Scenes
         var im = Add<Item_Manager>("ITEM_MANAGER");
         im.all_items = new[]
         {
-            Item<item_codeRed>(im, "codeRed", "Overload: five more traps, closer together", 150),
-            Item<item_entropy>(im, "entropy", "A random tunnel for the target", 100),
-            Item<item_iloveyou>(im, "iloveyou", "The target loses 9 seconds", 60),
-            Item<item_meltdown>(im, "meltdown", "Every trap of the target at difficulty 9", 200),
-            Item<item_slammer>(im, "slammer", "The target runs at half speed", 80),
-            Item<item_spectre>(im, "spectre", "One change that makes the target's seed harder for good", 120),
+            Item<item_codeRed>("codeRed", "Overload: five more traps, closer together", 150),
+            Item<item_entropy>("entropy", "A random tunnel for the target", 100),
+            Item<item_iloveyou>("iloveyou", "The target loses 9 seconds", 60),
+            Item<item_meltdown>("meltdown", "Every trap of the target at difficulty 9", 200),
+            Item<item_slammer>("slammer", "The target runs at half speed", 80),
+            Item<item_spectre>("spectre", "One change that makes the target's seed harder for good", 120),
         };
     }
 
-    static GameObject Item<T>(Item_Manager im, string name, string desc, int cost) where T : item
+    static GameObject Item<T>(string name, string desc, int cost) where T : item
     {
         T it = Add<T>(name);
         Engine.Set(it, "itemName", name);
