@@ -171,15 +171,15 @@ public class Manager : MonoBehaviour {
             return false;
         }
 
-        string tempVal1 = (seedInput[0].ToString() + seedInput[1].ToString());
+        string trapCountText = (seedInput[0].ToString() + seedInput[1].ToString());
         int howManyTrapsTemp;
-        int difficultyScaling;
-        string testThirdNumber = (seedInput[3].ToString() + seedInput[4].ToString());
+        int spaceBetween;
+        string spacingText = (seedInput[3].ToString() + seedInput[4].ToString());
 
         // The checks run in order: digits in 0-1 and 3-4, a dash at 2, then an exact length, then
         // the letter-digit pairs, then the space cap. For example, "02-20s3l1" has 2 traps, length
         // 5+4=9, and 2*20=40 is within 100.
-        if (Int32.TryParse(tempVal1, out howManyTrapsTemp) && Int32.TryParse(testThirdNumber, out difficultyScaling) && seedInput[2] == '-') //seed validation 1 for first 2 numbers and the dash
+        if (Int32.TryParse(trapCountText, out howManyTrapsTemp) && Int32.TryParse(spacingText, out spaceBetween) && seedInput[2] == '-') //seed validation 1 for first 2 numbers and the dash
         {
 
             // Each trap adds two characters after the five-character header; a count of 00
@@ -208,9 +208,9 @@ public class Manager : MonoBehaviour {
              
 
             // The product of trap count and spacing is capped at 100.
-            int cumulativeDifficulty = howManyTrapsTemp * difficultyScaling;
+            int tunnelLength = howManyTrapsTemp * spaceBetween;
 
-            if (cumulativeDifficulty > 100)
+            if (tunnelLength > 100)
             {
                 return false;
             }
@@ -247,17 +247,17 @@ public class Manager : MonoBehaviour {
         string newSeed = null;
         // For a difficulty from 3 to 6 this gives a budget of 11 to 14 points. For example,
         // difficulty 3 with spacing 17 and 3 traps leaves 11-3-3=5 points.
-        int num = 10 + (difficultyScaling - 2);
+        int budget = 10 + (difficultyScaling - 2);
         // Unity's int Random.Range excludes the upper bound, so spacing is 15 to 20 and the trap
         // count on 311 is 2 to 4.
         int spaceBetween = UnityEngine.Random.Range(15, 21);
 
         //adjusting max difficulty
         int differenceFrom20 = 20 - spaceBetween;
-        num -= differenceFrom20;
+        budget -= differenceFrom20;
 
         howManyTraps = UnityEngine.Random.Range(2, 5); //2 to 4 traps to start based on a random range
-        num -= howManyTraps; //subtracted from the max difficulty the player can get to adjust for 
+        budget -= howManyTraps; //subtracted from the max difficulty the player can get to adjust for 
         string randomTraps;
 
         //add a 0 to the number of traps if it's only a single digit
@@ -292,17 +292,17 @@ public class Manager : MonoBehaviour {
             int difficulty = 0;
             // Earlier traps take a random share of the budget and the last trap takes what is
             // left. If the budget is zero or negative, every trap gets 0.
-            if (num > 0) //if there is some cumulative difficulty left to evenly distribute among the traps
+            if (budget > 0) //if there is some cumulative difficulty left to evenly distribute among the traps
             {
                 if (i == howManyTraps-1) //if the last trap, dump remaining difficulty points into it
                 {
-                    difficulty = num;
-                    num = 0;
+                    difficulty = budget;
+                    budget = 0;
                 }
                 else //if not the last trap, randomly distribute the remaining difficulty
                 {
-                    difficulty = UnityEngine.Random.Range(0, num + 1);
-                    num -= difficulty;
+                    difficulty = UnityEngine.Random.Range(0, budget + 1);
+                    budget -= difficulty;
                 }
             }
 
@@ -328,40 +328,38 @@ public class Manager : MonoBehaviour {
     {
         string newSeed = null;
 
-        // Despite the names, traps is the spacing (3 to 19) and dif is the trap count. The count
-        // is capped at 90/spacing, so for example spacing 19 allows at most 4 traps.
-        int traps = UnityEngine.Random.Range(3, 20); //3-19 spaces between the traps for the random tunnels
-        int max_dif = 90 / traps; //most traps allowed for this distance
-        int dif = UnityEngine.Random.Range(1, max_dif + 1);
-        string tempseed;
+        // The count is capped at 90/spacing, so for example spacing 19 allows at most 4 traps.
+        int spaceBetween = UnityEngine.Random.Range(3, 20); //3-19 spaces between the traps for the random tunnels
+        int maxTraps = 90 / spaceBetween; //most traps allowed for this distance
+        int trapCount = UnityEngine.Random.Range(1, maxTraps + 1);
+        string randomTraps;
         string distance;
-        string temptraps;
 
         //add a 0 to the number of traps if it's only a single digit
-        if (dif < 10)
+        if (trapCount < 10)
         {
-            tempseed = "0" + dif.ToString();
+            randomTraps = "0" + trapCount.ToString();
         }
         else
         {
-            tempseed = dif.ToString();
+            randomTraps = trapCount.ToString();
         }
 
 
         //add a 0 to the space distance if it's only a single digit
-        if (traps < 10)
+        if (spaceBetween < 10)
         {
-            temptraps = "0" + traps.ToString();
+            distance = "0" + spaceBetween.ToString();
         }
         else
         {
-            temptraps = traps.ToString();
+            distance = spaceBetween.ToString();
         }
 
-        newSeed = tempseed + "-" + temptraps;
+        newSeed = randomTraps + "-" + distance;
 
-        // Adds dif letter-digit pairs, each with a difficulty from 0 to 9.
-        for (int i = 0; i < dif; i++)
+        // Adds trapCount letter-digit pairs, each with a difficulty from 0 to 9.
+        for (int i = 0; i < trapCount; i++)
         {
             int randTrap = UnityEngine.Random.Range(0, trapIDs.Length);
             char trap = trapIDs[randTrap]; //gets one of the five valid id tags
@@ -515,18 +513,18 @@ public class Manager : MonoBehaviour {
             }
 
             //check if all traps are already max difficulty
-            bool aMaxProblem = false; //this gets set to true whenever it finds a trap that isn't max difficulty
+            bool belowMaxFound = false; //this gets set to true whenever it finds a trap that isn't max difficulty
 
             // Difficulty digits sit at the even indices from 6 upward.
             for (int j = 6; j < tunnelSeed.Length; j += 2)
             {
                 if (tunnelSeed[j] != '9') //if the current trap isn't max difficulty, don't remove the increase option
                 {
-                    aMaxProblem = true;
+                    belowMaxFound = true;
                 }
             }
 
-            if (!aMaxProblem)
+            if (!belowMaxFound)
             {
                 print("Can't increase any more difficulties");
                 options.Remove(3);
@@ -623,16 +621,15 @@ public class Manager : MonoBehaviour {
 
         //check if all traps are already max difficulty
         bool aMaxProblem = true; //this gets set to false whenever it finds a trap that isn't max difficulty
-        int howManyMax = 0;
+        int howManyBelowMax = 0;
 
         for (int j = 0; j < currentTraps; j++)
         {
             if (seed[6 + (j * 2)] != '9') //if the current trap isn't max difficulty, don't remove the increase option
             {
                 aMaxProblem = false;
-                // Despite its name, this counts traps that are not yet at 9. Raising two traps
-                // needs at least two of them.
-                howManyMax++;
+                // Raising two traps needs at least two of them below 9.
+                howManyBelowMax++;
             }
         }
 
@@ -641,7 +638,7 @@ public class Manager : MonoBehaviour {
             options.Remove("OneUpTwice");
             options.Remove("TwoUpOnce");
         }
-        else if(howManyMax < 2) //if all but one are max
+        else if(howManyBelowMax < 2) //if all but one are max
         {
             options.Remove("TwoUpOnce");
         }
@@ -707,17 +704,17 @@ public class Manager : MonoBehaviour {
                 for (int i = 0; i < toBeDifferentiated; i++) //increases the random traps based on the diff # 
                 {
                     randomTraps = UnityEngine.Random.Range(1, currentTraps + 1);
-                    int randomTrapCity = 4 + (2 * randomTraps);
+                    int randomTrapIndex = 4 + (2 * randomTraps);
 
-                    int x = Int32.Parse(seed[randomTrapCity].ToString());
+                    int x = Int32.Parse(seed[randomTrapIndex].ToString());
                     // Rerolls until it hits a trap below 9. The checks above guarantee at least
                     // one such trap exists, and for "TwoUpOnce" at least two at the start.
                     while (x == 9)
                     {
                         randomTraps = UnityEngine.Random.Range(1, currentTraps + 1);
-                        randomTrapCity = 4 + (2 * randomTraps);
+                        randomTrapIndex = 4 + (2 * randomTraps);
 
-                        x = Int32.Parse(seed[randomTrapCity].ToString());
+                        x = Int32.Parse(seed[randomTrapIndex].ToString());
                     }
 
                     x += differentiator; //each picked trap will increase by the differentiator
@@ -750,7 +747,7 @@ public class Manager : MonoBehaviour {
 
                     for (int z = 0; z < restOfSeed.Length; z++)
                     {
-                        if (z + 5 == randomTrapCity) //check if this is the chosen trap's difficulty
+                        if (z + 5 == randomTrapIndex) //check if this is the chosen trap's difficulty
                         {
                             newSeed += x.ToString();
                         }
@@ -891,34 +888,34 @@ public class Manager : MonoBehaviour {
     {
         // Total = progress + (60 - elapsed seconds if completed) + that sum times diff/10 + 25 if
         // completed. For example, progress 100, 40 s elapsed and diff 5 gives 120 + 60 + 25 = 205.
-        int currificationCash = (int)progress; //Receives all the cash for whatever the tunnel progress was.
-        int extraLuckPool = 0; //extra lucky based on timed-do-scenario that was passed
+        int cash = (int)progress; //Receives all the cash for whatever the tunnel progress was.
+        int completionBonus = 0; //extra cash for a completed tunnel
 
         if (completed) //if player completed the tunnel, they will get a share of their remaining time added to their current cash
         {
-            currificationCash += (60 - (int)currentTime); //technically remaining time
+            cash += (60 - (int)currentTime); //technically remaining time
         }
 
-        if (completed) //lucky pool and completed
+        if (completed) //completion bonus
         {
-            extraLuckPool = 25; //Based on completed.
+            completionBonus = 25; //Based on completed.
         }
 
-        float currifier = PM.GetCurrentRunner().R_GetDiff(); //The difficulty of the tunnel.
-        currifier /= 10;
+        float diffMultiplier = PM.GetCurrentRunner().R_GetDiff(); //The difficulty of the tunnel.
+        diffMultiplier /= 10;
 
-        float currifintor = (float)currificationCash * (float)currifier; //multiply the cash by the tenth of the difficulty
+        float multipliedCash = cash * diffMultiplier; //multiply the cash by the tenth of the difficulty
 
         // Truncated to an int, and kept so post_complete can show this part separately.
-        multipliedByDiff = (int)currifintor; //store for the post_complete cash receipt screen
+        multipliedByDiff = (int)multipliedCash; //store for the post_complete cash receipt screen
 
-        currificationCash += multipliedByDiff;
+        cash += multipliedByDiff;
 
-        currificationCash += extraLuckPool; //add the lucky or completed total to the total
+        cash += completionBonus; //add the completion bonus to the total
 
-        totalCashEarned = currificationCash; //store the info so it can be displayed in post_complete as you'll be in a new scene by then
+        totalCashEarned = cash; //store the info so it can be displayed in post_complete as you'll be in a new scene by then
 
-        PM.GetCurrentRunner().R_EarnCash(currificationCash); //send the final currification + luckypool result to the player and their coinpurse
+        PM.GetCurrentRunner().R_EarnCash(cash); //send the final cash + completion bonus to the player and their coinpurse
     }
 
     /// <summary>
