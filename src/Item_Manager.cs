@@ -85,12 +85,9 @@ public class Item_Manager : MonoBehaviour
     public void UseItem(int location, int player, int target)
     {
         List<item> inv = GetCurrentPlayerInv(player); //number is the inventory to grab.
-        string itemName = inv[location].GetName();
-
-        GameObject obj = inv[location].GetComponent<item>().gameObject; //The item's game object
 
         // The effect runs before removal, so if UseItem throws the item stays in the inventory.
-        obj.GetComponent<item>().UseItem(target);
+        inv[location].UseItem(target);
 
         // Removal is by position, so each later item shifts down one slot.
         inv.RemoveAt(location);

@@ -21,7 +21,7 @@ public class LaserBeam : MonoBehaviour
         laser.SetActive(false);
         // The height scale is read only here, so it shows whatever IncreaseDifficulty set before
         // Start.
-        laser.GetComponent<Transform>().transform.localScale = new Vector3(10, sizeMultiplier, 1);
+        laser.transform.localScale = new Vector3(10, sizeMultiplier, 1);
     }
 
     // Update is called once per frame

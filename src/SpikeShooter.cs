@@ -26,7 +26,7 @@ public class SpikeShooter : MonoBehaviour
         firing = false;
         fireRight = true;
         // Starts at a random point between the two end stops, and the first pass moves right.
-        spikes.GetComponent<Transform>().localPosition = new Vector2(Random.Range(-8.4f, -0.6f), 0);
+        spikes.transform.localPosition = new Vector2(Random.Range(-8.4f, -0.6f), 0);
     }
 
     // Update is called once per frame

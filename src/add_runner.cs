@@ -64,7 +64,7 @@ public class add_runner : MonoBehaviour
             // transitionTP starts at 1, so the black overlay fades out over 1/transitionSpeed
             // seconds, here 1 second.
             transitionTP -= (transitionSpeed * Time.deltaTime);
-            fadeoutIMG.GetComponent<Image>().color = new Color(0, 0, 0, transitionTP);
+            fadeoutIMG.color = new Color(0, 0, 0, transitionTP);
             if (transitionTP <= 0)
             {
                 transitionDone = true;
@@ -78,7 +78,7 @@ public class add_runner : MonoBehaviour
             fadeoutIMG.color = new Color(0, 0, 0, 0);
             // Fades back to black. ChangeScenes is called every frame once alpha reaches 1.
             transitionTP += (transitionSpeed * Time.deltaTime);
-            fadeoutIMG.GetComponent<Image>().color = new Color(0, 0, 0, transitionTP);
+            fadeoutIMG.color = new Color(0, 0, 0, transitionTP);
             if (transitionTP >= 1)
             {
                 GM.ChangeScenes(sceneTransition);

@@ -58,7 +58,7 @@ public class market_text : MonoBehaviour {
             itemCosts.Add(anitem.GetCost());
             itemStocks.Add(anitem.GetStock());
             
-            image_sprites[i] = item_images[i].GetComponent<Image>().sprite; //save ICONS
+            image_sprites[i] = item_images[i].sprite; //save ICONS
         }
 
         HideItemDescription();

@@ -111,7 +111,7 @@ public class player_move : MonoBehaviour
             // Alpha drops from 1 to 0 over one second at a speed of 1, so the scene fades in from
             // black.
             transitionTP -= transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0f, 0f, 0f, transitionTP);
+            fadeoutIMG.color = new Color(0f, 0f, 0f, transitionTP);
             if(transitionTP <= 0)
             {
                 transitionDone = true;
@@ -124,7 +124,7 @@ public class player_move : MonoBehaviour
         if(inTunnel && hurtIMG.enabled)
         {
             transitionTP -= transitionSpeedHurt * Time.deltaTime;
-            hurtIMG.GetComponent<Image>().color = new Color(255f, 0f, 0f, transitionTP);
+            hurtIMG.color = new Color(255f, 0f, 0f, transitionTP);
             if(transitionTP <= 0f)
             {
                 hurtIMG.enabled = false;
@@ -248,7 +248,7 @@ public class player_move : MonoBehaviour
             {
                 // Maps z from -60 (start) to 50 to 0..100 percent; z = -5 gives 50%. Only the
                 // farthest point reached is shown, so being sent back keeps the best value.
-                currentProgress = (((gameObject.GetComponent<Transform>().position.z + 60) / 110)) * 100;
+                currentProgress = ((transform.position.z + 60) / 110) * 100;
 
                 if(currentProgress > maxProgress)
                 {

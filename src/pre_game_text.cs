@@ -165,7 +165,7 @@ public class pre_game_text : MonoBehaviour
         if(!transitionDone)
         {
             transitionTP -= transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0f, 0f, 0f, transitionTP);
+            fadeoutIMG.color = new Color(0f, 0f, 0f, transitionTP);
             if(transitionTP <= 0)
             {
                 transitionDone = true;
@@ -180,7 +180,7 @@ public class pre_game_text : MonoBehaviour
             fadeoutIMG.enabled = true;
             fadeoutIMG.color = new Color(0f, 0f, 0f, 0f);
             transitionTP += transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0f, 0f, 0f, transitionTP);
+            fadeoutIMG.color = new Color(0f, 0f, 0f, transitionTP);
             if(transitionTP >= 1f)
             {
 				MM.ChangeSongs("Game");

@@ -70,7 +70,7 @@ public class solo_add_runner : MonoBehaviour
         if(!transitionDone)
         {
             transitionTP -= transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0f, 0f, 0f, transitionTP);
+            fadeoutIMG.color = new Color(0f, 0f, 0f, transitionTP);
             if(transitionTP <= 0)
             {
                 transitionDone = true;
@@ -89,7 +89,7 @@ public class solo_add_runner : MonoBehaviour
             fadeoutIMG.enabled = true;
             fadeoutIMG.color = new Color(0f, 0f, 0f, 0f);
             transitionTP += transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0f, 0f, 0f, transitionTP);
+            fadeoutIMG.color = new Color(0f, 0f, 0f, transitionTP);
             if(transitionTP >= 1f)
             {
                 GM.ChangeScenes(sceneTransition);

@@ -96,7 +96,7 @@ public class solo_pregame : MonoBehaviour
             // Fade-in: alpha drops by transitionSpeed per second, so at speed 1 it clears in about
             // one second.
             transitionTP -= transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0,0,0, transitionTP);
+            fadeoutIMG.color = new Color(0,0,0, transitionTP);
             if (transitionTP <= 0)
             {
                 transitionDone = true;
@@ -111,7 +111,7 @@ public class solo_pregame : MonoBehaviour
             fadeoutIMG.enabled = true;
             fadeoutIMG.color = new Color(0, 0, 0, 0);
             transitionTP += transitionSpeed * Time.deltaTime;
-            fadeoutIMG.GetComponent<Image>().color = new Color(0, 0, 0, transitionTP);
+            fadeoutIMG.color = new Color(0, 0, 0, transitionTP);
             // This stays true on every frame until the scene unloads, so ChangeSongs and
             // ChangeScenes can run more than once.
             if (transitionTP >= 1)

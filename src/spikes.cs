@@ -19,13 +19,13 @@ public class spikes : ParentTrap
     {
         spikeSpeed = 15;
         baseWaitTime = 1;
-        zPlace = theSpikes.GetComponent<Transform>().localPosition.z;
+        zPlace = theSpikes.transform.localPosition.z;
         // The short first wait makes the first shot fire almost at once, whatever the difficulty.
         currentWaitTime = 0.17f;
         IncreaseDifficulty(difficulty);
         firing = false;
         fireRight = true;
-        theSpikes.GetComponent<Transform>().localPosition = new Vector3(1, 0.3f, zPlace);
+        theSpikes.transform.localPosition = new Vector3(1, 0.3f, zPlace);
         spike_sound = gameObject.GetComponent<AudioSource>();
     }
 
