@@ -67,7 +67,7 @@ public class Tunnel2019Builder : MonoBehaviour
     }
 
     // "Parses" the seed. Obtains the number of traps the player will progress through, then the locations
-    // , difficulties and names of each trap individually. With this date, calls the Build method.
+    // , difficulties and names of each trap individually. With this data, calls the Build method.
     public void ReadTheSeed()
     {
         string seed = gm.GetTunnelSeed();
@@ -75,7 +75,7 @@ public class Tunnel2019Builder : MonoBehaviour
         // output variables from seed reading
         // locations is initialized here because with our current configuration, these arrays
         // will have the same size.
-        numberOfTraps = int.Parse(System.Convert.ToString(seed[0]) + System.Convert.ToString(seed[1]));
+        numberOfTraps = int.Parse(seed[0].ToString() + seed[1].ToString());
         // A count of "00" is raised to 1 so the arrays and slot 0 always exist.
         if (numberOfTraps <= 0)
             numberOfTraps = 1;
@@ -83,8 +83,8 @@ public class Tunnel2019Builder : MonoBehaviour
         trapIDs = new char[numberOfTraps];
         trapDifficulties = new int[numberOfTraps];
 
-        string middleString = System.Convert.ToString(seed[3]) + System.Convert.ToString(seed[4]);
-        distanceBetween = int.Parse(middleString);
+        string distanceText = seed[3].ToString() + seed[4].ToString();
+        distanceBetween = int.Parse(distanceText);
 
         bool reachedMaxTrap = false;
 
@@ -95,30 +95,30 @@ public class Tunnel2019Builder : MonoBehaviour
         // 0, 10, -10, 20, -20, ...
         for (int i = 1; i < numberOfTraps; i++)
         {
-            int calculationHolder;
+            int location;
             if (leftSide)
             {
-                calculationHolder = Mathf.Abs(nextLocation) + distanceBetween;
+                location = Mathf.Abs(nextLocation) + distanceBetween;
                 leftSide = false;
             }
             else
             {
-                calculationHolder = nextLocation * -1;
+                location = nextLocation * -1;
                 leftSide = true;
             }
-            nextLocation = calculationHolder;
+            nextLocation = location;
             // The first position past MAX_DISTANCE is capped to it; the slots after it keep
             // MIN_DISTANCE and are not built.
             locations[i] = MIN_DISTANCE;
-            if (calculationHolder > MAX_DISTANCE && !reachedMaxTrap)
+            if (location > MAX_DISTANCE && !reachedMaxTrap)
             {
-                calculationHolder = MAX_DISTANCE;
-                locations[i] = calculationHolder;
+                location = MAX_DISTANCE;
+                locations[i] = location;
                 reachedMaxTrap = true;
             }
             else if (!reachedMaxTrap)
             {
-                locations[i] = calculationHolder;
+                locations[i] = location;
             }
         }
 
@@ -132,7 +132,7 @@ public class Tunnel2019Builder : MonoBehaviour
             char trapName = seed[baseIndex];
 
             // obtain the difficulty
-            int trapDifficulty = int.Parse(System.Convert.ToString(seed[baseIndex + 1]));
+            int trapDifficulty = int.Parse(seed[baseIndex + 1].ToString());
             trapIDs[i] = trapName;
             trapDifficulties[i] = trapDifficulty;
         }

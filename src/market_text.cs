@@ -88,9 +88,9 @@ public class market_text : MonoBehaviour {
             IM.all_items[id].GetComponent<item>().LoseStock();
 
             UpdatePlayerMoneyText(id);
-        // Clears the UI selection so the same button can be pressed again.
-        EventSystem.current.SetSelectedGameObject(null);
-    }
+            // Clears the UI selection so the same button can be pressed again.
+            EventSystem.current.SetSelectedGameObject(null);
+        }
     }
 
     public void ShowItemDesctiption(int id)

@@ -128,7 +128,7 @@ public class player_move : MonoBehaviour
             if(transitionTP <= 0f)
             {
                 hurtIMG.enabled = false;
-                    print("Hurt Image should be off");
+                print("Hurt Image should be off");
             }
         }
 

@@ -35,7 +35,7 @@ public class pre_game_text : MonoBehaviour
     [SerializeField]
     private GameObject quitPanel;
 
-    int testInvSize;
+    int invSize;
 
 
     [SerializeField]
@@ -108,11 +108,11 @@ public class pre_game_text : MonoBehaviour
         GM.SetTunnelSeed(PM.GetCurrentRunner().R_GetSeed());
        
         // set up the player's inventory
-        testInvSize = IM.GetCurrentPlayerInv(currentRunnerInt).Count;
+        invSize = IM.GetCurrentPlayerInv(currentRunnerInt).Count;
 
         // Assumes the inventory holds at most as many entries as button_Objects; a larger count
         // would index past the list.
-        for(int i = 0; i < testInvSize; i++)
+        for(int i = 0; i < invSize; i++)
         {
             button_Objects[i].SetActive(true);
         }
@@ -134,7 +134,7 @@ public class pre_game_text : MonoBehaviour
         quitPanel.SetActive(false);
 
         // Inventory sizes above three leave the labels untouched.
-        switch(testInvSize)
+        switch(invSize)
         {
             case 1:
                 item_buttons[0].GetComponentInChildren<Text>().text = IM.GetCurrentPlayerInv(currentRunnerInt)[0].GetName();
@@ -215,10 +215,10 @@ public class pre_game_text : MonoBehaviour
         IM.UseItem(buttonID, currentRunnerInt, targetID);
 
         // update item list
-        testInvSize = IM.GetCurrentPlayerInv(currentRunnerInt).Count;
+        invSize = IM.GetCurrentPlayerInv(currentRunnerInt).Count;
 
         // update UI
-        switch(testInvSize)
+        switch(invSize)
         {
             case 0:
                 for(int k = 0; k < button_Objects.Count; k++)

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class runner : MonoBehaviour
 {
-    // test fields
     [SerializeField]
     private string r_Name;
     [SerializeField]
